@@ -1,0 +1,17 @@
+namespace NovelGeneralFactoryNS
+{
+    using NovelGeneralCreatorNS;
+    using NovelQCSystemVolumeSensitivityNS;
+
+    /// <summary>
+    /// Entry point through which the host obtains this module's creator.
+    /// </summary>
+    public class DllMain
+    {
+        public INovelGeneralCreator CreateGFCreator()
+        {
+            NovelGFCreator creator = new NovelGFCreator();
+            return creator;
+        }
+    }
+}
