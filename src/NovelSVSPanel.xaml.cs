@@ -35,6 +35,7 @@ namespace NovelQCSystemVolumeSensitivityNS
             // Default full and empty phantom activities shown before the user edits them.
             DetParam.FullInjectionActivity = "4.8";
             DetParam.EmptyInjectionActivity = "0.133";
+            QCSVSWidget.ScanActivitySetingParams.DataContext = DetParam;
         }
 
         private INovelActivity _activity= null;
@@ -111,6 +112,7 @@ namespace NovelQCSystemVolumeSensitivityNS
                     // follows shows the isotope and collimator even before any calculation has
                     // run.
                     LoadDcmInfo();
+                    UpdateAcqParamTable();
                     UpdateQCResult();
                     break;
                 case NovelQCSystemVolumeSensitivity.ActivityCommandDefine.UpdateImage: //更新图像

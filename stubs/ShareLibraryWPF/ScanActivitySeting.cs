@@ -13,9 +13,9 @@ namespace ShareLibraryWPF
             Grid grid = new Grid();
             string[,] fields =
             {
-                { "满针活度 (mCi)", "FullInjectionActivity" },
+                { "满针活度", "FullInjectionActivity" },
                 { "满针测量时间", "FullMeasureTime" },
-                { "空针活度 (mCi)", "EmptyInjectionActivity" },
+                { "空针活度", "EmptyInjectionActivity" },
                 { "空针测量时间", "EmptyMeasureTime" },
             };
             for (int i = 0; i < fields.GetLength(0); i++)
