@@ -43,7 +43,7 @@ namespace NovelQCGeneralControl
         /// </summary>
         public void LoadTableDataTemplateFile(string strFilePath)
         {
-            XElement table = XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strFilePath));
+            XElement table = XElement.Load(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, strFilePath)));
             var columns = table.Elements("Column").ToList();
             var rows = table.Elements("Row").ToList();
             for (int i = 0; i <= columns.Count; i++)

@@ -14,9 +14,15 @@ namespace ShareLibraryWPF
 
         public string EmptyInjectionActivity { get; set; } = "";
 
-        public DateTime FullMeasureTime { get; set; } = DateTime.Now;
+        /// <summary>
+        /// When the full syringe was measured; left empty, at the acquisition.
+        /// </summary>
+        public DateTime? FullMeasureTime { get; set; }
 
-        public DateTime EmptyMeasureTime { get; set; } = DateTime.Now;
+        /// <summary>
+        /// When the empty syringe was measured; left empty, with the full one.
+        /// </summary>
+        public DateTime? EmptyMeasureTime { get; set; }
 
         public DateTime AcqDateTime { get; set; }
 
@@ -33,9 +39,11 @@ namespace ShareLibraryWPF
             if (!float.TryParse(FullInjectionActivity, out fFull) || !float.TryParse(EmptyInjectionActivity, out fEmpty))
                 return false;
 
+            DateTime dtFull = FullMeasureTime ?? AcqDateTime;
+            DateTime dtEmpty = EmptyMeasureTime ?? dtFull;
             double fLambda = Math.Log(2) / halfLifeS;
-            fActivity = (float)(fFull - fEmpty * Math.Exp(fLambda * (EmptyMeasureTime - FullMeasureTime).TotalSeconds));
-            fCalibrationTime = (float)(AcqDateTime - FullMeasureTime).TotalSeconds;
+            fActivity = (float)(fFull - fEmpty * Math.Exp(fLambda * (dtEmpty - dtFull).TotalSeconds));
+            fCalibrationTime = (float)(AcqDateTime - dtFull).TotalSeconds;
             return true;
         }
     }
