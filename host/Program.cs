@@ -34,6 +34,7 @@ namespace NovelQCHostNS
             dock.Children.Add((UIElement)activity.ActivityDisplayWidget);
 
             Window window = new Window() { Title = activity.ActivityName, Content = dock, Width = 1000, Height = 700 };
+            activity.ActivityDisplayWidget.Show(true);
             window.Loaded += (sender, e) => activity.RunProcessingSteps();
             window.Closed += (sender, e) => activity.Uninit();
             return new Application().Run(window);
