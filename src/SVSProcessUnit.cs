@@ -159,7 +159,7 @@ namespace NovelQCSystemVolumeSensitivityNS
                 param.nIsMPHIn = 0;
                 var detectorInfo = utils.getDetectorInfo(instance);
                 // Arcs are compared with a tolerance because they are floats: 180° maps to L and
-                // 360° to H. Any other arc leaves the previous type in place.
+                // 360° to H. Any other arc is reported as no type.
                 if (Math.Abs(detectorInfo.TotalScanArc - 180) < 0.000001)
                 {
                     m_svsResults.strAcqType = "L";
@@ -168,14 +168,18 @@ namespace NovelQCSystemVolumeSensitivityNS
                 {
                     m_svsResults.strAcqType = "H";
                 }
+                else
+                {
+                    m_svsResults.strAcqType = " ";
+                }
             }
             m_svsResults.strCollType = DcmFun.GetCollimatorName(instance);
 
             m_svsResults.dtQC = utils.getAcquisitionDateTime(instance);
 
             #region 采集时间
-            // 1000 ms over 1000 gives a default of 1 s when no timing is available.
-            param.fAcquisitionTime = 1000;
+            // A default of 1 s when no timing is available.
+            param.fAcquisitionTime = 1;
             if (param.nIsMPHIn == 1)
                 param.fAcquisitionTime = Convert.ToSingle(instance.nMImageModule.ActualFrameDuration) / 1000;
             else //符合或者单光子断层采集
