@@ -134,17 +134,15 @@ namespace NovelQCSystemVolumeSensitivityNS
             // OriImageInst having been set by step 0.
             if (activity == null) return;
 
-            //采集完成时间
-            DateTime completeTime = utils.getAcquisitionDateTime(activity.OriImageInst);
             //采集时间
-            DetParam.AcqDateTime = completeTime;
+            DetParam.AcqDateTime = utils.getAcquisitionDateTime(activity.OriImageInst);
 
             //准直器类型
             activity.CurrentProcessUnit.SVSResults.strCollType = DcmFun.GetCollimatorName(activity.OriImageInst);
             string isotopName = "";
             // Only the isotope name is used here; the half-life is looked up again when the
             // parameters are prepared.
-            float halfLifeS = DcmFun.GetIsotopHalfLifeToS(activity.OriImageInst, out isotopName);
+            DcmFun.GetIsotopHalfLifeToS(activity.OriImageInst, out isotopName);
             activity.CurrentProcessUnit.SVSResults.strIsotope = isotopName;
         }
 

@@ -39,10 +39,9 @@ namespace NovelQCSystemVolumeSensitivityNS
         public SVSProcessUnit()
         {
             System.Diagnostics.Debug.WriteLine("SVSProcessUnit Begin");
-            string algString = st_AlgorithType.strAlgorith;
             // Loaded at construction, so the native library is already in memory when the activity
             // is created, before Init runs.
-            m_Algorithm = AlgorithWrapper.InitAlgorith(algString, "", st_AlgorithType.strDllName);
+            m_Algorithm = AlgorithWrapper.InitAlgorith(st_AlgorithType.strAlgorith, "", st_AlgorithType.strDllName);
             System.Diagnostics.Debug.WriteLine("SVSProcessUnit end");
         }
 
@@ -52,7 +51,7 @@ namespace NovelQCSystemVolumeSensitivityNS
         public void UnLoad()
         {
             System.Diagnostics.Debug.WriteLine("~SVSProcessUnit Begin");
-            bool bDisposeSuccess = AlgorithWrapper.UnloadAlgorith(m_Algorithm);
+            AlgorithWrapper.UnloadAlgorith(m_Algorithm);
             m_Algorithm = IntPtr.Zero;
             //释放算法调用的动态链接库
             AlgorithWrapper.UnloadDll();
@@ -71,10 +70,8 @@ namespace NovelQCSystemVolumeSensitivityNS
             if (!SaveInputDataFile(m_svsParam.strRawFrameDataPath)) //存储文件
                 return false;
 
-            string strParFileName = strParFilePath;
-
             //启动算法线程，获得处理结果，取回结果
-            int nRet = AlgorithWrapper.Calculate(m_Algorithm, strParFileName, "", 0);
+            int nRet = AlgorithWrapper.Calculate(m_Algorithm, strParFilePath, "", 0);
             if (nRet != st_AlgorithType.nFinshCode) //结果不匹配
                 return false;
 
@@ -125,7 +122,7 @@ namespace NovelQCSystemVolumeSensitivityNS
             // These are fallbacks: the half-life is replaced from the header just below, and
             // activity and time are replaced when the panel settings can be converted.
             param.fHalfLifePeriod = 21672;
-            param.fInitRadioactiveActivity = (float)4.2;
+            param.fInitRadioactiveActivity = 4.2f;
             param.fInitCalibrationTime = 3600;
 
             string strIsotopName = "";
@@ -133,15 +130,13 @@ namespace NovelQCSystemVolumeSensitivityNS
             m_svsResults.strIsotope = strIsotopName;
 
             ScanActivitySetingParams activityParams = GetScanActivityParams();
-            // Half-life in seconds, for example about 21672 s, is passed in so the panel can
-            // decay-correct the entered activity.
-            float halfLifeS = param.fHalfLifePeriod;
             float fInitRadioactiveActivity = 0;
             float fInitCalibrationTime = 0;
             // GetScanActivityParams may return null if the panel is missing, and that would throw
-            // here.
+            // here. The half-life in seconds, for example about 21672 s, is passed in so the panel
+            // can decay-correct the entered activity.
             if (activityParams.GetInitRadioactiveActivity(
-                halfLifeS,
+                param.fHalfLifePeriod,
                 out fInitRadioactiveActivity,
                 out fInitCalibrationTime))
             {
@@ -268,8 +263,7 @@ namespace NovelQCSystemVolumeSensitivityNS
                 return null;
             }
 
-            NovelImageObjectNS.NovelInstance pOriginalImageObject = pActivity.OriImageInst;
-            return pOriginalImageObject;
+            return pActivity.OriImageInst;
         }
 
         /// <summary>

@@ -10,8 +10,7 @@ namespace NovelGeneralFactoryNS
     {
         public INovelGeneralCreator CreateGFCreator()
         {
-            NovelGFCreator creator = new NovelGFCreator();
-            return creator;
+            return new NovelGFCreator();
         }
     }
 }
