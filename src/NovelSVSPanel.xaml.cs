@@ -24,7 +24,7 @@ namespace NovelQCSystemVolumeSensitivityNS
         /// Holds the activity settings entered by the user; SVSProcessUnit reads it to get the
         /// source activity and calibration time.
         /// </summary>
-        public ScanActivitySetingParams DetParam { get; set; }= new ScanActivitySetingParams();
+        public ScanActivitySetingParams ScanActivityParams { get; set; }= new ScanActivitySetingParams();
 
         public NovelSVSPanel()
         {
@@ -33,9 +33,9 @@ namespace NovelQCSystemVolumeSensitivityNS
             this.DataContext = this;
 
             // Default full and empty phantom activities shown before the user edits them.
-            DetParam.FullInjectionActivity = "4.8";
-            DetParam.EmptyInjectionActivity = "0.133";
-            QCSVSWidget.ScanActivitySetingParams.DataContext = DetParam;
+            ScanActivityParams.FullInjectionActivity = "4.8";
+            ScanActivityParams.EmptyInjectionActivity = "0.133";
+            QCSVSWidget.ScanActivitySetingParams.DataContext = ScanActivityParams;
         }
 
         private INovelActivity _activity= null;
@@ -135,7 +135,7 @@ namespace NovelQCSystemVolumeSensitivityNS
             if (activity == null) return;
 
             //采集时间
-            DetParam.AcqDateTime = utils.getAcquisitionDateTime(activity.OriImageInst);
+            ScanActivityParams.AcqDateTime = utils.getAcquisitionDateTime(activity.OriImageInst);
 
             //准直器类型
             activity.CurrentProcessUnit.SVSResults.strCollType = DcmFun.GetCollimatorName(activity.OriImageInst);

@@ -223,10 +223,10 @@ namespace NovelQCSystemVolumeSensitivityNS
             //保存数据文件
             var width = instance.Width;
             var height = instance.Height;
-            var fNumbers = instance.GetFrameCount();
+            var nFrameCount = instance.GetFrameCount();
             // The pixel count covers every frame, for example 128 × 128 × 120 = 1966080 values.
             // The pixel array must be at least this long.
-            int nPoints = Convert.ToInt32(width * height * fNumbers);
+            int nPoints = Convert.ToInt32(width * height * nFrameCount);
             UInt16[] pixVal = instance.GetPixelData<UInt16>();
             //获取像素数据，输入到动态连接库中
             float[] pixValFloat = new float[nPoints];
@@ -277,7 +277,7 @@ namespace NovelQCSystemVolumeSensitivityNS
             // Returns null if the widget has not been created yet, that is, before Init.
             NovelSVSPanel widget = pActivity.ActivityDisplayWidget as NovelSVSPanel;
             if (widget != null)
-                return widget.DetParam;
+                return widget.ScanActivityParams;
 
             return null;
         }

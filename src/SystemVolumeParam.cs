@@ -19,6 +19,6 @@ namespace NovelQCSystemVolumeSensitivityNS
         /// <summary>
         /// This value is never written into the parameter file.
         /// </summary>
-        public float nMPHBackground = 0.0f; // 多光子采集中的探测本底计数；很多情况下，该值太小，几乎趋向于0.
+        public float fMPHBackground = 0.0f; // 多光子采集中的探测本底计数；很多情况下，该值太小，几乎趋向于0.
     }
 }

@@ -40,10 +40,10 @@ namespace NovelQCSystemVolumeSensitivityNS
                             strSingleLine = stringSRead.ReadLine();
                             // Only spaces are trimmed, not tabs; the key is matched by substring
                             // anywhere in the line.
-                            var nLine = strSingleLine.Trim(' ');
+                            var strLine = strSingleLine.Trim(' ');
                             // The first key found in the line wins, so a key must not be contained
                             // inside a key that comes earlier in the array.
-                            var nPos = Array.FindIndex(SVS_Setting_String, 0, str => nLine.Contains(str));
+                            var nPos = Array.FindIndex(SVS_Setting_String, 0, str => strLine.Contains(str));
                             if (nPos != -1)
                             {
                                 bWriteLine = true;
